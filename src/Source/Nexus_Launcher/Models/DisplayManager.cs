@@ -1,0 +1,10 @@
+namespace Nexus.Launcher.Models
+{
+	public class DisplayManager
+	{
+		public DisplayManager()
+		{
+
+		}
+	}
+}

@@ -1,0 +1,12 @@
+using Microsoft.Win32;
+
+namespace Nexus.Launcher.Models
+{
+	public class NexusRegistryStore
+	{
+		public NexusRegistryStore()
+		{
+
+		}
+	}
+}

@@ -1,0 +1,15 @@
+using System.CodeDom.Compiler;
+
+namespace Nexus.Launcher.Views
+{
+	/// <summary>
+	/// Interaktionslogik für ErrorPageControl.xaml
+	/// </summary>
+	public partial class ErrorPageControl
+	{
+		public ErrorPageControl()
+		{
+			InitializeComponent();
+		}
+	}
+}

@@ -1,0 +1,16 @@
+using System.CodeDom.Compiler;
+namespace Nexus.Launcher.Views
+{
+	// Interaktionslogik für GameSettingsControl.xaml
+	public partial class GameSettingsControl
+	{
+		public GameSettingsControl()
+		{
+			this.InitializeComponent();
+		}
+
+		static GameSettingsControl()
+		{
+		}
+	}
+}
