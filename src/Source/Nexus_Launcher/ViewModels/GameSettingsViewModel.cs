@@ -120,7 +120,8 @@ namespace Nexus.Launcher.ViewModels
 
 		private void LoadSettings()
 		{
-			throw new NotSupportedException();
+			_settings.Load();
+			OnPropertyChanged(String.Empty);
 		}
 
 		#region Display settings

@@ -1,0 +1,8 @@
+namespace Nexus.Launcher.Models
+{
+	public enum DisplayMode
+	{
+		FullScreen,
+		Windowed
+	}
+}

@@ -1,0 +1,31 @@
+namespace Nexus.Launcher.Models
+{
+	public class Resolution
+	{
+		public Resolution(int width, int height)
+		{
+			Width = width;
+			Height = height;
+		}
+
+		public int Width { get; private set; }
+
+		public int Height { get; private set; }
+
+		public override bool Equals(object obj)
+		{
+			var other = obj as Resolution;
+			return other != null && other.Width == Width && other.Height == Height;
+		}
+
+		public override int GetHashCode()
+		{
+			return Width * 65536 + Height;
+		}
+
+		public override string ToString()
+		{
+			return Width + " x " + Height;
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace Nexus.Launcher.Models
+{
+	public enum TextureQuality
+	{
+		Low,
+		Medium,
+		High
+	}
+}
