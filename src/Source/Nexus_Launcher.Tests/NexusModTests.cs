@@ -49,7 +49,7 @@ namespace Nexus.Launcher.Tests
 		public void DefaultsFolderNamesModsWithoutModInfo()
 		{
 			string name = Guid.NewGuid().ToString();
-			string directory = CreateMod(name, "universe/readme.txt", "");
+			string directory = CreateMod(name, "readme.txt", "");
 			string defaults = Path.Combine(ApplicationPaths.DefaultsFolder, name + ".xml");
 			string standard = Path.Combine(ApplicationPaths.DefaultsFolder, "Nexus Standard Singleplayer.xml");
 			Directory.CreateDirectory(ApplicationPaths.DefaultsFolder);
