@@ -43,6 +43,7 @@ namespace Nexus.Launcher.ViewModels
 		private void EnumerateResolutions()
 		{
 			DEVMODE vDevMode = new DEVMODE();
+			vDevMode.dmSize = (short)Marshal.SizeOf(typeof(DEVMODE));
 
 			int i = 0;
 			while (EnumDisplaySettings(null, i, ref vDevMode))
