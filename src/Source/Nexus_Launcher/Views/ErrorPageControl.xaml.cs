@@ -1,5 +1,3 @@
-using System.CodeDom.Compiler;
-
 namespace Nexus.Launcher.Views
 {
 	/// <summary>

@@ -1,4 +1,3 @@
-using System.CodeDom.Compiler;
 namespace Nexus.Launcher.Views
 {
 	// Interaktionslogik für GameSettingsControl.xaml
@@ -7,10 +6,6 @@ namespace Nexus.Launcher.Views
 		public GameSettingsControl()
 		{
 			this.InitializeComponent();
-		}
-
-		static GameSettingsControl()
-		{
 		}
 	}
 }
