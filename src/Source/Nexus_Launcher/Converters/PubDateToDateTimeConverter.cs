@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Windows.Data;
-using System.Xml.Serialization;
 
 namespace Nexus.Launcher
 {
@@ -31,8 +30,7 @@ namespace Nexus.Launcher
 				pubDate = pubDate.Substring(0, zoneStart) + zoneOffset;
 			}
 
-			DateTime result = DateTime.ParseExact(pubDate, RFC822, DateTimeFormatInfo.InvariantInfo, DateTimeStyles.None);
-			return result;
+			return DateTime.ParseExact(pubDate, RFC822, DateTimeFormatInfo.InvariantInfo, DateTimeStyles.None);
 		}
 
 		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
